@@ -11,15 +11,21 @@ public enum GameState
     Start
 }
 
-public enum PlayerType
-{
-    Human,
-    Robot
-}
-
 public enum RewardType
 {
     AddCoin,
     TrySpinner,
     Revive
+}
+
+public enum RandomNameList
+{
+    Aaron,
+    Abbott,
+    Adair,
+    Adam,
+    Addison,
+    Adrian,
+    Alan,
+    Albert
 }

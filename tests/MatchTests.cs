@@ -1,0 +1,120 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.AI;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+/// <summary>The match: start, robots, steering, knock-offs, its end and what follows.</summary>
+public class MatchTests : GameTest
+{
+    // After this the robots are shown, launched and steering.
+    const string Steering = "wait 4.5";
+
+    [Fact]
+    public void StartShowsGuideMovesCameraRevealsRobotsAndLaunches()
+    {
+        Run(Start);
+        Assert.True(Find("Canvas/GamePanel").activeSelf);
+        Assert.False(Find("Canvas/StartPanel").activeSelf);
+        Assert.True(Find("Canvas/GamePanel/Guide/Box").activeSelf);
+        Assert.False(Find("Robot3").activeSelf);
+        Run("wait 1.5");
+        Assert.False(Find("Canvas/GamePanel/Guide/Box").activeSelf);
+        Run("wait 0.6");
+        string[] tops = { "Human", "Robot1", "Robot2", "Robot3" };
+        Assert.All(tops, t => Assert.True(Find(t).activeSelf && !Get<Rigidbody>(t).isKinematic));
+        Assert.True(Get<Rigidbody>("Human").velocity.magnitude > 0);
+        Assert.Equal(4, tops.Select(t => Get<Renderer>(t + "/Spinner/Group01/Down").material.color).Distinct().Count());
+        Vector3 offset = Find("Main Camera").transform.position - Find("Human").transform.position;
+        Assert.Equal(0, (offset - Get<CameraFollowTarget>("Main Camera").offset).magnitude, 3);
+    }
+
+    [Fact]
+    public void RobotsHeadForTargetsAndPushWhatTheyHit()
+    {
+        Run(Start, Steering);
+        NavMeshAgent nav = Get<NavMeshAgent>("Robot1");
+        Assert.True(nav.enabled);
+        Vector3 human = Get<Rigidbody>("Human").velocity;
+        Run("hit Robot1 Human");
+        Assert.False(nav.enabled);
+        Assert.NotEqual(human, Get<Rigidbody>("Human").velocity);
+        Assert.Equal(Find("Human"), Get<Player>("Robot1").collisionGO);
+    }
+
+    [Fact]
+    public void HoldingThePointerPushesTheHumanTowardIt()
+    {
+        Run(Start, "wait 2.1");
+        Rigidbody body = Get<Rigidbody>("Human");
+        Vector3 before = body.velocity;
+        Run("hold 540 1900", "wait 0.5", "release", "wait 0.5");
+        Assert.True(body.velocity.z - before.z > 5);
+        Assert.Equal(before.x, body.velocity.x, 3);
+    }
+
+    [Fact]
+    public void AKnockOffCreditsTheHumanWithScoreSizeAndCoins()
+    {
+        Run(Start, Steering, "hit Human Robot1", "fall Robot1");
+        Player human = Get<Player>("Human");
+        Assert.Equal(1, human.killCount);
+        Assert.Equal(1.1f, Find("Human").transform.localScale.x, 3);
+        Assert.Equal(1.2f, Get<Rigidbody>("Human").mass, 3);
+        Assert.Equal("1", Label("Canvas/GamePanel/KillNum"));
+        Assert.Equal("+1", Label("Canvas/GamePanel/AddScore"));
+        Assert.Equal(1, PlayerPrefs.GetInt(Const.PlayerPrefsCoin));
+        Assert.DoesNotContain(Find("Robot1"), Singleton<PlayerManager>.Instance.playerList);
+    }
+
+    [Fact]
+    public void TheLastTopStandingWinsAndTheWinIsSaved()
+    {
+        Run(Start, Steering);
+        for (int i = 1; i <= 3; i++)
+        {
+            Run("hit Human Robot" + i, "fall Robot" + i);
+        }
+        Assert.Equal("Victory", Label(Over + "Title"));
+        Assert.Equal("1", Label(Over + "Rank"));
+        Assert.Equal("3", Label(Over + "KillCount"));
+        Assert.False(Find(Over + "KillBox").activeSelf);
+        Assert.True(Find(Over + "WinBox").activeSelf);
+        Assert.Equal(1, PlayerPrefs.GetInt(Const.PlayerPrefsWinCount));
+        Assert.Equal(4, PlayerPrefs.GetInt(Const.PlayerPrefsExp));
+        Assert.Equal("1", Label("Canvas/StartPanel/Win"));
+    }
+
+    [Fact]
+    public void TheHumansFallLosesWithRankAndKiller()
+    {
+        Run(Start, Steering, "hit Human Robot2", "fall Human");
+        Assert.Equal("Defeat", Label(Over + "Title"));
+        Assert.Equal("4", Label(Over + "Rank"));
+        Assert.Equal(Get<Player>("Robot2").playerName, Label(Over + "KillBox/Killer"));
+        Assert.True(Find(Over + "LoseBox").activeSelf);
+        Assert.Equal(1, Get<Player>("Robot2").killCount);
+        Assert.Equal(0, PlayerPrefs.GetInt(Const.PlayerPrefsWinCount));
+        Assert.Equal(1, PlayerPrefs.GetInt(Const.PlayerPrefsExp));
+    }
+
+    [Fact]
+    public void HitsVibrateOnlyWhileVibrationIsOn()
+    {
+        Run(Start, Steering);
+        Assert.Contains("Vibrate", Run("hit Human Robot1"));
+        PlayerPrefs.SetInt(Const.PlayerPrefIsShake, 0);
+        Assert.DoesNotContain("Vibrate", Run("hit Human Robot2"));
+    }
+
+    [Fact]
+    public void ContinueShowsAnInterstitialAndReloadsTheArena()
+    {
+        Run(Start, Steering, "fall Human");
+        GameObject human = Find("Human");
+        Assert.Contains("Interstitial shown", Run("click " + Over + "LoseBox/Btn_NoThanks"));
+        Assert.NotSame(human, Find("Human"));
+        Assert.True(Find("Canvas/StartPanel").activeSelf);
+        Assert.Equal("Arena1", SceneManager.GetActiveScene().name);
+    }
+}
