@@ -308,10 +308,10 @@ public static class Program
         panelOver.killerText = Label("Killer", panelOver.killBox);
         panelOver.addCoinTxt = Label("AddCoin", over);
         panelOver.winBox = Obj("WinBox", over);
-        ui.getRewardBtn = Btn("Btn_GetReward", panelOver.winBox, () => { });
+        ui.getRewardBtn = Btn("Btn_GetReward", panelOver.winBox, () => Singleton<GameManager>.Instance.ShowRewardedVideo(RewardType.AddCoin));
         Btn("Btn_Continue", panelOver.winBox, panelOver.OnContinueButtonClick);
         panelOver.loseBox = Obj("LoseBox", over);
-        Btn("Btn_GetReward", panelOver.loseBox, () => { });
+        Btn("Btn_GetReward", panelOver.loseBox, () => Singleton<GameManager>.Instance.ShowRewardedVideo(RewardType.Revive));
         Btn("Btn_NoThanks", panelOver.loseBox, panelOver.OnContinueButtonClick);
         Btn("Btn_Restart", panelOver.loseBox, panelOver.OnContinueButtonClick);
 

@@ -98,6 +98,23 @@ public class GameManager : Singleton<GameManager>
                 Singleton<PlayerManager>.Instance.SetSpinner(Singleton<PlayerManager>.Instance.human.transform, index);
                 Singleton<PanelShop>.Instance.HideMessageBox();
                 break;
+            case RewardType.AddCoin:
+                Singleton<PlayerManager>.Instance.GetCoinReward();
+                Singleton<UIEvent>.Instance.HideGetRewardBtn();
+                break;
+            case RewardType.Revive:
+                // The human is back in play, still, at the ring's centre; a revive is offered once.
+                PlayerManager players = Singleton<PlayerManager>.Instance;
+                Player human = players.human.GetComponent<Player>();
+                Singleton<UIEvent>.Instance.gameOverPanel.GetComponent<PanelGameOver>().hadGetReward = true;
+                Singleton<UIEvent>.Instance.SetRevive();
+                human.isDie = false;
+                players.playerList.Add(human.gameObject);
+                human.transform.position = players.RingCenter.position;
+                human.rigid.velocity = Vector3.zero;
+                gameState = Enum_GameState.GameStart;
+                players.ClearTarget();
+                break;
         }
     }
 }

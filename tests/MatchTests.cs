@@ -67,14 +67,19 @@ public class MatchTests : GameTest
         Assert.DoesNotContain(Find("Robot1"), Singleton<PlayerManager>.Instance.playerList);
     }
 
-    [Fact]
-    public void TheLastTopStandingWinsAndTheWinIsSaved()
+    static void Win()
     {
         Run(Start, Steering);
         for (int i = 1; i <= 3; i++)
         {
             Run("hit Human Robot" + i, "fall Robot" + i);
         }
+    }
+
+    [Fact]
+    public void TheLastTopStandingWinsAndTheWinIsSaved()
+    {
+        Win();
         Assert.Equal("Victory", Label(Over + "Title"));
         Assert.Equal("1", Label(Over + "Rank"));
         Assert.Equal("3", Label(Over + "KillCount"));
@@ -116,5 +121,34 @@ public class MatchTests : GameTest
         Assert.NotSame(human, Find("Human"));
         Assert.True(Find("Canvas/StartPanel").activeSelf);
         Assert.Equal("Arena1", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void TheWinRewardPaysTheMatchCoinsAgainOnce()
+    {
+        Win();
+        Assert.Contains("rewardedVideo", Run("click " + Over + "WinBox/Btn_GetReward"));
+        // 3 coins for the kills, then the reward: the starting 10 and the kills' 3.
+        Assert.Equal(16, PlayerPrefs.GetInt(Const.PlayerPrefsCoin));
+        Assert.False(Find(Over + "WinBox/Btn_GetReward").activeSelf);
+    }
+
+    [Fact]
+    public void ReviveAfterALossThenASecondLossOffersOnlyRestart()
+    {
+        Run(Start, Steering, "hit Human Robot1", "fall Human", "click " + Over + "LoseBox/Btn_GetReward");
+        Assert.False(Find("Canvas/GameOverPanel").activeSelf);
+        Assert.True(Find("Canvas/GamePanel").activeSelf);
+        Player human = Get<Player>("Human");
+        Assert.False(human.isDie);
+        Assert.Contains(Find("Human"), Singleton<PlayerManager>.Instance.playerList);
+        Assert.Equal(0, (Find("Human").transform.position - Find("RingCenter").transform.position).magnitude, 3);
+        Assert.Equal(Vector3.zero, human.rigid.velocity);
+        Assert.Equal(Enum_GameState.GameStart, Singleton<GameManager>.Instance.gameState);
+        Run("fall Human");
+        Assert.True(Find(Over + "LoseBox/Btn_Restart").activeSelf);
+        Assert.False(Find(Over + "LoseBox/Btn_GetReward").activeSelf);
+        Assert.False(Find(Over + "LoseBox/Btn_NoThanks").activeSelf);
+        Assert.Equal("Defeat", Label(Over + "Title"));
     }
 }
