@@ -187,8 +187,7 @@ public class UIEvent : Singleton<UIEvent>
     public void OnShareButtonClick()
     {
         string systemLanguage = Application.systemLanguage.ToString();
-        // Only the exact enum names match, so other Chinese variants fall back to English. This
-        // step only picks the text.
+        // Only the exact enum names match, so other Chinese variants fall back to English.
         switch (systemLanguage)
         {
             case "ChineseSimplified":
@@ -199,14 +198,15 @@ public class UIEvent : Singleton<UIEvent>
                 defultTxt = defultTxtEnglish;
                 break;
         }
+        Application.OpenURL(ShareUrl + defultTxt);
     }
     public void OnRateButtonClick()
     {
-
+        Application.OpenURL(RateUrl);
     }
     public void OnRankButtonClick()
     {
-
+        Social.ShowLeaderboardUI();
     }
     
     /// <summary>

@@ -16,6 +16,11 @@ public abstract class GameTest
     protected const string Over = "Canvas/GameOverPanel/";
     protected const string Start = "click " + Box + "Start";
 
+    static GameTest()
+    {
+        Environment.SetEnvironmentVariable("LANG", "C.UTF-8");
+    }
+
     protected GameTest()
     {
         PlayerPrefs.DeleteAll();

@@ -48,6 +48,7 @@ public class StartTests : GameTest
             Restart();
             Assert.Equal("コマバトル", Label("Canvas/StartPanel/Title"));
             Assert.Equal("プレイヤー", Get<InputField>("Canvas/StartPanel/Name").text);
+            Assert.Contains("share?text=一緒にコマで遊ぼう！", Run("click " + Box + "Share"));
         }
         finally
         {
@@ -102,6 +103,14 @@ public class StartTests : GameTest
         Run("wait 2");
         Assert.True(ring.color.r > 0.9f && ring.color.g < 0.1f);
         Assert.Contains(Get<Animator>("Car").lastTrigger, new[] { "Forward", "Back" });
+    }
+
+    [Fact]
+    public void ShareRateAndRankGoToThePlatform()
+    {
+        Assert.Contains("OpenURL: https://example.com/share?text=Come and spin tops with me!", Run("click " + Box + "Share"));
+        Assert.Contains("OpenURL: https://example.com/rate", Run("click " + Box + "Rate"));
+        Assert.Contains("Leaderboard shown", Run("click " + Box + "Rank"));
     }
 
     [Fact]
