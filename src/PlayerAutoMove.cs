@@ -42,8 +42,7 @@ public class PlayerAutoMove : Player {
                 }
                 else
                 {
-                    // The offset is clamped by the player count rather than the randomPos count.
-                    rdm = Mathf.Clamp(rdm - Singleton<PlayerManager>.Instance.playerList.Count, 0, Singleton<PlayerManager>.Instance.playerList.Count - 1);
+                    rdm = Mathf.Clamp(rdm - Singleton<PlayerManager>.Instance.playerList.Count, 0, Singleton<PlayerManager>.Instance.randomPos.Count - 1);
                     nav.destination = Singleton<PlayerManager>.Instance.randomPos[rdm].position;
                     targetIsGO = false;
                 }

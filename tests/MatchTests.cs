@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.AI;
@@ -40,6 +41,21 @@ public class MatchTests : GameTest
         Assert.False(nav.enabled);
         Assert.NotEqual(human, Get<Rigidbody>("Human").velocity);
         Assert.Equal(Find("Human"), Get<Player>("Robot1").collisionGO);
+    }
+
+    [Fact]
+    public void RobotsReachEveryRandomPointWithFewPlayersLeft()
+    {
+        Run(Start, Steering, "hit Human Robot1", "fall Robot1", "hit Human Robot2", "fall Robot2");
+        List<Transform> points = Singleton<PlayerManager>.Instance.randomPos;
+        NavMeshAgent nav = Get<NavMeshAgent>("Robot3");
+        bool reached = false;
+        for (int frame = 0; frame < 1500 && !reached; frame++)
+        {
+            Engine.Step();
+            reached = nav.destination.Equals(points[2].position) || nav.destination.Equals(points[3].position);
+        }
+        Assert.True(reached);
     }
 
     [Fact]
