@@ -44,6 +44,7 @@ public class GameManager : Singleton<GameManager>
     /// </summary>
     public void GameOver()
     {
+        // A match ends once, even if the winner falls afterwards.
         if (gameState != Enum_GameState.GameStart)
         {
             return;

@@ -106,7 +106,6 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
-        public string tag { get { return gameObject.tag; } }
         internal bool awoken, started;
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }

@@ -61,11 +61,13 @@ public class StartTests : GameTest
     public void NameFieldIsSavedAndFloatsOverTheHuman()
     {
         Assert.Equal("Player", Get<InputField>("Canvas/StartPanel/Name").text);
-        Run("type Canvas/StartPanel/Name Ada Lovelace", Start, "wait 1.5");
+        Run("type Canvas/StartPanel/Name Ada Lovelace", Start, "wait 2.5");
         Assert.Equal("Ada Lovelace", PlayerPrefs.GetString(Const.PlayerPrefsName));
         Transform labels = Find("Canvas/UIFollow").transform;
         Assert.Equal("Ada Lovelace", labels.GetChild(0).Find("Name").GetComponent<Text>().text);
         Assert.False(labels.GetChild(0).Find("Name/Flag").gameObject.activeSelf);
+        Vector3 above = Camera.main.WorldToScreenPoint(Find("Human/NamePos").transform.position) - new Vector3(6, 0, 0);
+        Assert.Equal(0, (labels.GetChild(0).position - above).magnitude, 3);
         for (int i = 1; i <= 3; i++)
         {
             string name = Get<Player>("Robot" + i).playerName;
