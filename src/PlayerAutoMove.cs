@@ -38,7 +38,7 @@ public class PlayerAutoMove : Player {
                 {
                     targetGO = Singleton<PlayerManager>.Instance.playerList[rdm];
                     nav.destination = targetGO.transform.position;
-
+                    targetIsGO = true;
                 }
                 else
                 {
@@ -49,9 +49,9 @@ public class PlayerAutoMove : Player {
                 navWait = Random.Range(0.2f, 1);
             }
 
-            // Precedence reads (nav.enabled && arrived) || no target || self-target; any of these
-            // forces a new pick on the next frame.
-            if (nav.enabled && nav.remainingDistance <= 0.1f || targetGO == null || targetGO == gameObject)
+            // Precedence reads (nav.enabled && arrived) || a player target that is gone or is
+            // itself; any of these forces a new pick on the next frame.
+            if (nav.enabled && nav.remainingDistance <= 0.1f || targetIsGO && (targetGO == null || targetGO == gameObject))
             {
                 navWait = 0;
             }

@@ -33,8 +33,11 @@ public class MatchTests : GameTest
     [Fact]
     public void RobotsHeadForTargetsAndPushWhatTheyHit()
     {
-        Run(Start, Steering);
+        // Physics alone moves a robot until its first pick, navWait seconds after it shows.
+        Run(Start, "wait 1");
         NavMeshAgent nav = Get<NavMeshAgent>("Robot1");
+        Assert.False(nav.enabled);
+        Run(Steering);
         Assert.True(nav.enabled);
         Vector3 human = Get<Rigidbody>("Human").velocity;
         Run("hit Robot1 Human");
