@@ -24,7 +24,7 @@ public class PlayerManager : Singleton<PlayerManager>
     public GameObject human;
     public Transform RingCenter;
     public int initForce;
-    int tempCount= 0;
+    int shownRobotCount= 0;
     int colorIndex = 0;
     public int enermyForce;
     public int selfForce;
@@ -233,25 +233,25 @@ public class PlayerManager : Singleton<PlayerManager>
     void ShowRobot()
     {
 
-        // Once tempCount equals robots.Length this check still lets the lookup below run; the
+        // Once shownRobotCount equals robots.Length this check still lets the lookup below run; the
         // repeat is cancelled at that point instead.
-        if (tempCount > robots.Length)
+        if (shownRobotCount > robots.Length)
         {
             return;
         }
 
-        robots[tempCount].SetActive(true);
-        int atd = Random.Range(0, spinnerFaces.Count);
+        robots[shownRobotCount].SetActive(true);
+        int faceIndex = Random.Range(0, spinnerFaces.Count);
         // Removes the color used by the previous spinner, so each robot gets a different color and
         // spinnerDownColors needs at least as many entries as spinners.
         spinnerDownColors.Remove(spinnerDownColors[colorIndex]);
 
-        SetSpinner(robots[tempCount].transform, atd);
+        SetSpinner(robots[shownRobotCount].transform, faceIndex);
         // 给机器人随机设置了名字
-        robots[tempCount].gameObject.GetComponent<Player>().playerName = RandomName();
-        UIFollowManager.Instance.UIInit(robots[tempCount], robots[tempCount].gameObject.GetComponent<Player>().playerName);
-        tempCount++;
-        if (tempCount == robots.Length)
+        robots[shownRobotCount].gameObject.GetComponent<Player>().playerName = RandomName();
+        UIFollowManager.Instance.UIInit(robots[shownRobotCount], robots[shownRobotCount].gameObject.GetComponent<Player>().playerName);
+        shownRobotCount++;
+        if (shownRobotCount == robots.Length)
         { 
             CancelInvoke("ShowRobot");
         }
@@ -324,11 +324,11 @@ public class PlayerManager : Singleton<PlayerManager>
     {
         // Only one roll in three lands on a real index; all other rolls return flags[0], e.g. with
         // 4 flags the rolls 4 to 11 all give flag 0.
-        int ShipIndex = Random.Range(0, flags.Count * 3);
-        if (ShipIndex >= flags.Count)
+        int flagIndex = Random.Range(0, flags.Count * 3);
+        if (flagIndex >= flags.Count)
             return flags[0];
 
-        return flags[ShipIndex];
+        return flags[flagIndex];
     }
 
     public void AddScore(Player killer, Player shooter)
