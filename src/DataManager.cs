@@ -27,7 +27,7 @@ public class DataManager : Singleton<DataManager>
         level = PlayerPrefs.GetInt(Const.PlayerPrefsLevel, 1);
         winCount = PlayerPrefs.GetInt(Const.PlayerPrefsWinCount);
         exp = PlayerPrefs.GetInt(Const.PlayerPrefsExp);
-        buyInforArray = LoadArray(Const.GunImfor, buyInforArray);
+        buyInforArray = LoadArray(Const.PlayerPrefsBuyImfor, buyInforArray);
         sceneUnlockImfor = LoadArray(Const.PlayerPrefsUnlockSceneImfor, sceneUnlockImfor);
         // One face per top button, in button order.
         spinnerFaces = new List<Sprite>(Resources.LoadAll<Sprite>("SpinnerFaces"));
@@ -52,7 +52,7 @@ public class DataManager : Singleton<DataManager>
     public void ChangeBuyImfor(int index)
     {
         buyInforArray[index] = 1;
-        PlayerPrefs.SetString(Const.GunImfor, string.Join(",", buyInforArray));
+        PlayerPrefs.SetString(Const.PlayerPrefsBuyImfor, string.Join(",", buyInforArray));
     }
 
     public void ChangeSceneImfor(int index)

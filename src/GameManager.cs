@@ -19,9 +19,9 @@ public class GameManager : Singleton<GameManager>
     {
         // Needs UIEvent's indexes, so UIEvent's Start must have run first.
         Singleton<UIEvent>.Instance.SpinnerImforInit();
-        if (PlayerPrefs.HasKey(Const.PlayerPrefsSpninnerIndex))
+        if (PlayerPrefs.HasKey(Const.PlayerPrefsSpinnerIndex))
         {
-            Singleton<PlayerManager>.Instance.SetSpinner(Singleton<PlayerManager>.Instance.human.transform, PlayerPrefs.GetInt(Const.PlayerPrefsSpninnerIndex));
+            Singleton<PlayerManager>.Instance.SetSpinner(Singleton<PlayerManager>.Instance.human.transform, PlayerPrefs.GetInt(Const.PlayerPrefsSpinnerIndex));
         }
         else
         {

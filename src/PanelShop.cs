@@ -232,7 +232,7 @@ public class PanelShop : Singleton<PanelShop> {
             spinnerBtnParent.GetChild(openIndex).GetComponent<SpinnerBtn>().isUnlock = true;
             Singleton<DataManager>.Instance.ChangeCoin(-target);
             Singleton<DataManager>.Instance.ChangeBuyImfor(openIndex);
-            PlayerPrefs.SetInt(Const.PlayerPrefsSpninnerIndex, openIndex);
+            PlayerPrefs.SetInt(Const.PlayerPrefsSpinnerIndex, openIndex);
             Singleton<PlayerManager>.Instance.SetSpinner(Singleton<PlayerManager>.Instance.human.transform, openIndex);
             HideMessageBox();
             UpdateBuySpinnerUI(spinnerBtnParent.GetChild(openIndex), true);

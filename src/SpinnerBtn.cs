@@ -42,7 +42,7 @@ public class SpinnerBtn : MonoBehaviour, IDeselectHandler
             // The sibling index must match the flattened spinnerFaces order, so this holds only
             // for the first button group unless each group's indices are offset.
             PlayerManager.Instance.SetSpinner(PlayerManager.Instance.human.transform, transform.GetSiblingIndex());
-            PlayerPrefs.SetInt(Const.PlayerPrefsSpninnerIndex, transform.GetSiblingIndex());
+            PlayerPrefs.SetInt(Const.PlayerPrefsSpinnerIndex, transform.GetSiblingIndex());
             // Enlarges the selected button as a highlight; OnDeselect sets it back to normal size.
             transform.localScale = Vector3.one * 1.2f;
         }

@@ -23,7 +23,7 @@ public class ShopTests : GameTest
         Assert.Equal("2/6", Label(Shop + "SpinnerCount/Text"));
         Run("click " + Tops + "Top2");
         Assert.Equal("Face2", Face("Human"));
-        Assert.Equal(2, PlayerPrefs.GetInt(Const.PlayerPrefsSpninnerIndex));
+        Assert.Equal(2, PlayerPrefs.GetInt(Const.PlayerPrefsSpinnerIndex));
         Assert.Equal(1.2f, Find(Tops + "Top2").transform.localScale.x, 3);
         Run("click " + Tops + "Top0");
         Assert.Equal(1, Find(Tops + "Top2").transform.localScale.x);
@@ -37,9 +37,9 @@ public class ShopTests : GameTest
         Assert.Equal("300", Label(Message + "BuyAndTry/Btn_Buy/Text"));
         Run("click " + Message + "BuyAndTry/Btn_Buy");
         Assert.Equal(9700, PlayerPrefs.GetInt(Const.PlayerPrefsCoin));
-        Assert.Equal("1,1", PlayerPrefs.GetString(Const.GunImfor));
+        Assert.Equal("1,1", PlayerPrefs.GetString(Const.PlayerPrefsBuyImfor));
         Assert.Equal("Face1", Face("Human"));
-        Assert.Equal(1, PlayerPrefs.GetInt(Const.PlayerPrefsSpninnerIndex));
+        Assert.Equal(1, PlayerPrefs.GetInt(Const.PlayerPrefsSpinnerIndex));
         Assert.False(Find(Shop + "MessageBox").activeSelf);
         Assert.False(Find(Tops + "Top1/Mask").activeSelf);
         Assert.Equal("2/6", Label(Shop + "SpinnerCount/Text"));
@@ -64,7 +64,7 @@ public class ShopTests : GameTest
         Assert.Equal("0/1", Label(Message + "TxtCrtAndCplt"));
         Assert.Contains("rewardedVideo", Run("click " + Message + "Btn_Try"));
         Assert.Equal("Face4", Face("Human"));
-        Assert.False(PlayerPrefs.HasKey(Const.PlayerPrefsSpninnerIndex));
+        Assert.False(PlayerPrefs.HasKey(Const.PlayerPrefsSpinnerIndex));
         Assert.False(Find(Shop + "MessageBox").activeSelf);
     }
 
