@@ -8,11 +8,10 @@ public class RandomName : Singleton<RandomName>
     public string[] nameArray;
     void Start()
     {
-        RandomNameList rl = RandomNameList.Aaron;
         nameArray = new string[3];
         for (int i = 0; i < 3; i++)
         {
-            int randomvalue = Random.Range(0, rl.GetType().GetEnumNames().Length);
+            int randomvalue = Random.Range(0, typeof(RandomNameList).GetEnumNames().Length);
             // Casting the index assumes the enum values run 0, 1, 2 and so on with no gaps.
             nameArray[i] = ((RandomNameList)randomvalue).ToString();
         }

@@ -12,8 +12,8 @@ public class Ring : MonoBehaviour
     void Start()
     {
         Renderer[] rens = transform.GetComponentsInChildren<Renderer>();
-        Color ringColor = RamdonColor(RingColors);
-       Color borderColor = RamdonColor(borderColors);
+        Color ringColor = RandomColor(RingColors);
+       Color borderColor = RandomColor(borderColors);
         foreach (var item in rens)
         {
 
@@ -26,7 +26,7 @@ public class Ring : MonoBehaviour
             item.color = borderColor;
         }
     }
-   Color RamdonColor(Color[]colors)
+   Color RandomColor(Color[]colors)
     {
         int index = Random.Range(0, colors.Length);
         return colors[index];
