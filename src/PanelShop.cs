@@ -154,8 +154,8 @@ public class PanelShop : Singleton<PanelShop> {
         messageBox.transform.Find("Message/MsgImg/Image").GetComponent<Image>().sprite = sprite;
         Transform txtCplt = messageBox.transform.Find("Message/TxtCplt");
         Transform txtCrtAndCplt = messageBox.transform.Find("Message/TxtCrtAndCplt");
-        Transform multiTxt = messageBox.transform.Find("Message/BuyAndTry");
-        Transform buyMultiTxt = messageBox.transform.Find("Message/BuyAndTry/Btn_Buy");
+        Transform buyAndTry = messageBox.transform.Find("Message/BuyAndTry");
+        Transform buyAndTryBuyBtn = messageBox.transform.Find("Message/BuyAndTry/Btn_Buy");
         Transform buyBtn = messageBox.transform.Find("Message/Btn_Buy");
         Transform btnTry = messageBox.transform.Find("Message/Btn_Try");
         switch (buttonType)
@@ -167,16 +167,16 @@ public class PanelShop : Singleton<PanelShop> {
                 // buy button.
                 if (UnityEngine.Advertisements.Advertisement.IsReady("rewardedVideo"))
                 {
-                    multiTxt.gameObject.SetActive(true);
+                    buyAndTry.gameObject.SetActive(true);
                     buyBtn.gameObject.SetActive(false);
-                    buyMultiTxt.transform.Find("Text").GetComponent<Text>().text = target.ToString();
+                    buyAndTryBuyBtn.transform.Find("Text").GetComponent<Text>().text = target.ToString();
                     // Disabling the Button component, not the object, keeps the price visible
                     // while blocking the purchase when coins fall short.
-                    buyMultiTxt.GetComponent<Button>().enabled = current >= target;
+                    buyAndTryBuyBtn.GetComponent<Button>().enabled = current >= target;
                 }
                 else
                 {
-                    multiTxt.gameObject.SetActive(false);
+                    buyAndTry.gameObject.SetActive(false);
                     buyBtn.gameObject.SetActive(true);
                     buyBtn.transform.Find("Text").GetComponent<Text>().text = target.ToString();
                     buyBtn.GetComponent<Button>().enabled = current >= target;
@@ -187,7 +187,7 @@ public class PanelShop : Singleton<PanelShop> {
             case ButtonType.levelButton:
                 txtCplt.gameObject.SetActive(true);
                 txtCrtAndCplt.gameObject.SetActive(true);
-                multiTxt.gameObject.SetActive(false);
+                buyAndTry.gameObject.SetActive(false);
                 buyBtn.gameObject.SetActive(false);
                 if (UnityEngine.Advertisements.Advertisement.IsReady("rewardedVideo"))
                 {
@@ -201,7 +201,7 @@ public class PanelShop : Singleton<PanelShop> {
             case ButtonType.winCountButton:
                 txtCplt.gameObject.SetActive(true);
                 txtCrtAndCplt.gameObject.SetActive(true);
-                multiTxt.gameObject.SetActive(false);
+                buyAndTry.gameObject.SetActive(false);
                 buyBtn.gameObject.SetActive(false);
                 if (UnityEngine.Advertisements.Advertisement.IsReady("rewardedVideo"))
                 {
