@@ -38,7 +38,7 @@ public abstract class Player : MonoBehaviour
         initMass = rigid.mass;
     }
 
-    public void ShowCollsionEffect(Vector3 pos, GameObject effect)
+    public void ShowCollisionEffect(Vector3 pos, GameObject effect)
     {
         // The spawned effect is removed after one second.
         Destroy(Instantiate(effect, pos, Quaternion.identity), 1);

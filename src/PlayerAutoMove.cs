@@ -62,7 +62,7 @@ public class PlayerAutoMove : Player {
     {
         if (collision.gameObject.tag.Equals(Const.HumanTag) || collision.gameObject.tag.Equals(Const.RobotTag))
         {
-            ShowCollsionEffect(collision.contacts[0].point, Singleton<PlayerManager>.Instance.collisionEffect);
+            ShowCollisionEffect(collision.contacts[0].point, Singleton<PlayerManager>.Instance.collisionEffect);
             // Only an agent that is still steering applies the push, then hands control back to
             // physics and remembers the hit object for scoring.
             if (nav.enabled)
